@@ -32,9 +32,9 @@ public class StrengthManager : MonoBehaviour
             // With no stored time the gap runs from the epoch, and the clamp in SetStrength fills
             // to the cap.
             long lastUpdate = long.Parse(PlayerPrefs.GetString("strength_update", "0"));
-            // Example: a last update 721 seconds ago gives timeShift 722, adding 2 units with the
-            // next due in 358 seconds.
-            long timeShift = now - lastUpdate + 1;
+            // Example: a last update 721 seconds ago gives timeShift 721, adding 2 units with the
+            // next due in 359 seconds.
+            long timeShift = now - lastUpdate;
             Debug.Log("timeShift:" + timeShift);
 
             int plusStrength = (int)(timeShift / updateTimeInSeconds);

@@ -41,6 +41,11 @@ public class ManagerTests
         PlayerPrefs.SetString("strength_update", (Now() - 721).ToString());
         Assert.Equal(12, StartGame().currentStrength);
         Assert.Equal(12, PlayerPrefs.GetInt("strength", 0));
+
+        // Two units take two full periods, not 719 seconds.
+        PlayerPrefs.SetInt("strength", 10);
+        PlayerPrefs.SetString("strength_update", (Now() - 719).ToString());
+        Assert.Equal(11, StartGame().currentStrength);
     }
 
     [Fact]
